@@ -1,0 +1,9 @@
+namespace siteDownLoadHelper
+{
+    /// <summary>
+    /// Declares no members.
+    /// </summary>
+    public class ClassDummy
+    {
+    }
+}

@@ -1,4 +1,3 @@
-using Microsoft.Practices.Prism;
 using System;
 using System.Collections.Generic;
 using System.Windows;

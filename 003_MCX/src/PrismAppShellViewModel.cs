@@ -3,9 +3,7 @@ using FComman;
 using Microsoft.Win32;
 using MCX.HelperCls;
 using MCX.Views;
-using Mediator;
 using MVVMBase;
-using MCXBasketData;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -22,8 +20,6 @@ using ltp10Days;
 using siteDownLoadHelper;
 using FenriZa;
 using System.Data;
-using calculationMethods;
-using checkSoftwareUpdate;
 using MCX.Global;
 using MCXLoad;
 using System.Runtime.Remoting.Contexts;
@@ -228,6 +224,30 @@ namespace MCX
             }
         }
 
+        public ICommand loadMCX
+        {
+            get
+            {
+                if (_loadMCX == null)
+                {
+                    _loadMCX = new DelegateCommand(param => ShowMessage(null));
+                }
+                return _loadMCX;
+            }
+        }
+
+        public ICommand loadData
+        {
+            get
+            {
+                if (_loadData == null)
+                {
+                    _loadData = new DelegateCommand(LoadDataTable);
+                }
+                return _loadData;
+            }
+        }
+
         ICommand _displayLogout;
         public ICommand displayLogout
         {
@@ -286,7 +306,7 @@ namespace MCX
             try
             {
 
-                MCX.Views.existingUser existingUser = new MCX.Views.existingUser();
+                MCX.existingUser existingUser = new MCX.existingUser();
                 existingUser.Owner = Application.Current.MainWindow;
                 existingUser.ShowDialog();
             }
@@ -641,6 +661,7 @@ namespace MCX
                     optionGBVisbility = false;
                     optionsScannerSelected = false;
                     selectedTab = 3;
+                    ShowWindow<StocksScannerView>();
                 }
 
                 OnPropertyChanged("stocksScannerSelected");
@@ -673,12 +694,24 @@ namespace MCX
                     optionsScannerSelected = false;
                     stocksScannerSelected = false;
                     selectedTab = 3;
+                    ShowWindow<oneSDcommodityTrade>();
                 }
 
                 OnPropertyChanged("CommoditySelected");
 
 
             }
+        }
+
+        /// <summary>
+        /// Brings the open window of that kind forward, or opens one: its view model looks up the
+        /// first such window, so only one is kept.
+        /// </summary>
+        void ShowWindow<T>() where T : Window, new()
+        {
+            Window window = Application.Current.Windows.OfType<T>().FirstOrDefault() ?? new T();
+            window.Show();
+            window.Activate();
         }
 
 

@@ -1,6 +1,5 @@
 using FComman;
 using HelperAsm;
-using MCXDownLoad;
 using MediatorLib;
 using MVVMBase;
 using siteDownLoadHelper;
@@ -319,7 +318,7 @@ namespace MCX
                 _IsPositionalStkScnr = value;
                 StocksScannerWindow.stkScannerConditionBox.IsEnabled = false;
                 StocksScannerWindow.STKanalyse.IsEnabled = false;
-                OnPropertyChanged("IsPositionalStkScnr");
+                OnPropertyChanged("IsPositional");
             }
         }
 

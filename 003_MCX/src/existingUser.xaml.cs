@@ -1,5 +1,4 @@
 using MCX.Views;
-using MCXDownLoad;
 using System;
 using System.Diagnostics;
 using System.Windows;

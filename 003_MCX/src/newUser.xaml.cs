@@ -106,7 +106,7 @@ namespace MCX
                             {
 
                                 object usersSystemSid = get_SystemSID();
-                                Version softwareVersion = Ver.SoftVersionCls.get_softwareVersion();
+                                Version softwareVersion = Ver.SoftVersionCls.softwareVersion;
 
                                 // The date is formatted like 5Mar2024, with no leading zero on the
                                 // day.

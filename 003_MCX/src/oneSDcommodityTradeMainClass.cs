@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using MediatorLib;
-using MitaNor;
 using MVVMBase;
 using System.Windows.Threading;
 

@@ -5,7 +5,6 @@ using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using MCXDownLoad;
 using FenriZa;
 using HelperAsm;
 
@@ -25,6 +24,8 @@ namespace MCX
             // Insert code required on object creation below this point.
             COMOrbIntraday.IsChecked = true;
             openPriceTextbox.Focus();
+            // The view model looks this window up among the open windows, so it comes after it.
+            DataContext = new oneSDcommodityTradeMainClass();
         }
         #region
 

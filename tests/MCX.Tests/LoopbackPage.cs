@@ -3,6 +3,11 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using Xunit;
+
+// downloadSiteCls hands its result over through the test's synchronization context, which has as
+// many threads as cores: tests running side by side could hold them all.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace MCX.Tests
 {

@@ -1,4 +1,3 @@
-using Global;
 using MCX.Global;
 using MCX.Views;
 using MediatorLib;
@@ -86,6 +85,14 @@ namespace MCX.ViewModels
 
                 if (GlobalCls.Instance.IsNative)
                 {
+                    // Only the positional calculation computes levels here; the intraday one needs
+                    // the full version.
+                    if (!IsIntraday && !string.IsNullOrEmpty(positional.UCycle1BEntry))
+                    {
+                        _refTrackDic = new Dictionary<string, double>();
+                        Assign4Display();
+                        trackRefPrice();
+                    }
                 }
             }
         }

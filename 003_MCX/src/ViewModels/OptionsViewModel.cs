@@ -9,9 +9,6 @@ using System.Windows.Controls;
 using HelperAsm.Models;
 using MCX.Global;
 using MCX.HelperCls;
-using MCX.Logger;
-using MCX.ServerCls;
-using TransferPrice.Models;
 
 namespace MCX.ViewModels
 {

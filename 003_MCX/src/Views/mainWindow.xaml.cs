@@ -57,6 +57,7 @@ namespace MCX.Views
 
         public Login(existingUser parent)
         {
+            InitializeComponent();
             m_parent = parent;
         }
 
@@ -115,7 +116,7 @@ namespace MCX.Views
                 {
                     get_SystemSID();
                     USERNAME = uName;
-                    softwareVersion = MCX.Ver.SoftVersionCls.get_softwareVersion();
+                    softwareVersion = MCX.Ver.SoftVersionCls.softwareVersion;
                     loginURL = string.Format(MCX.Global.ConstantCls.loginURL, USERNAME, sid, DateTime.Now.Date.ToString("dMMMyyyy"), softwareVersion.ToString());
 
                     var site = new siteDownLoadHelper.downloadSiteCls(new Uri(loginURL));

@@ -12,9 +12,12 @@ namespace MCX
         public PrismAppShell()
         {
             InitializeComponent();
-            DataContext = new PrismAppShellViewModel();
+            PrismAppShellViewModel viewModel = new PrismAppShellViewModel();
+            DataContext = viewModel;
             equityTab.DataContext = new LoadViewModel();
             optionsView.DataContext = new OptionsViewModel();
+            // The trial login comes first; closing it without logging in ends the program.
+            ContentRendered += (sender, e) => viewModel.LoginWindow(null);
         }
     }
 }

@@ -1,5 +1,4 @@
 using FComman;
-using HelperAsm;
 using MediatorLib;
 using MVVMBase;
 using siteDownLoadHelper;

@@ -11,7 +11,6 @@ namespace MCX
     using MCX.Global;
     using System.Management;
     using FenriZa;
-    using HelperAsm;
     using MCX.HelperCls;
     using siteDownLoadHelper;
     using HtmlAgilityPack;

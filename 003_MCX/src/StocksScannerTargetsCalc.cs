@@ -42,11 +42,11 @@ namespace MCX
                     StocksScannerMainClass.adjustedStocksOfGapupAndGapdown.Add(symbols[i]);
                     StocksScannerMainClass.calculatedTargetsUsingOpenpriceForGapdown.AddRange(levels(symbols[i], open, vol, days, intraday));
                 }
-                else if (open > Convert.ToDouble(record[1]))
+                else if (open > StocksScannerfMathCls.CalcTargets(refPrice, StocksScannerRatios.baseRatioBEorSL, vol, days, 1))
                 {
                     StocksScannerMainClass.stockUptrend.AddRange(record);
                 }
-                else if (open < Convert.ToDouble(record[9]))
+                else if (open < StocksScannerfMathCls.CalcTargets(refPrice, StocksScannerRatios.baseRatioBEorSL, vol, days, -1))
                 {
                     StocksScannerMainClass.stockDowntrend.AddRange(record);
                 }

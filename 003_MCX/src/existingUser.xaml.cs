@@ -48,6 +48,12 @@ namespace MCX{
             System.Diagnostics.Process.Start("https://wa.me/10000000000?text=Hi%20Im%20having%20issue%20with%201SD%20trial%20desktop%20software.%20My%20registered%20Email%20ID%20is...&source=&data=");
         }
 
+        private void forgot_MouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e){
+            Login login = new Login(this);
+            login.tbForgot.IsSelected = true;
+            login.ShowDialog();
+        }
+
         private void HTU_MouseLeftButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e){
             System.Diagnostics.Process.Start("https://www.youtube.com/watch?v=0P_NIE5U9ps");
         }

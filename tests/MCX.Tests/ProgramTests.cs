@@ -110,6 +110,15 @@ namespace MCX.Tests
         }
     }
 
+    public class SoftVersionTests
+    {
+        [Fact]
+        public void SoftwareVersionIsTheBuiltProgramsDottedVersion()
+        {
+            Assert.Equal(typeof(MCX.Ver.SoftVersionCls).Assembly.GetName().Version.ToString(3), MCX.Ver.SoftVersionCls.softwareVersion.ToString());
+        }
+    }
+
     public class DatabaseDownloadTests
     {
         [Fact]

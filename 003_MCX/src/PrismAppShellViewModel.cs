@@ -548,6 +548,7 @@ namespace MCX
                     equitySelected = false;
                     IsEquitys = false;
                     IsOptions = true;
+                    optionWeeklySelected = false;
                     optionGBVisbility = true;
                     IsOptionWeekly = false;
                     optionsScannerSelected = false;
@@ -585,6 +586,7 @@ namespace MCX
                     IsEquitys = false;
                     IsOptions = false;
                     IsOptionWeekly = true;
+                    optionSelected = false;
                     optionGBVisbility = true;
                     optionsScannerSelected = false;
                     stocksScannerSelected = false;
@@ -623,6 +625,7 @@ namespace MCX
                     IsEquitys = false;
                     IsOptions = false;
                     optionSelected = false;
+                    optionWeeklySelected = false;
                     IsOptionWeekly = false;
                     optionGBVisbility = false;
                     stocksScannerSelected = false;
@@ -657,6 +660,7 @@ namespace MCX
                     IsEquitys = false;
                     IsOptions = false;
                     optionSelected = false;
+                    optionWeeklySelected = false;
                     IsOptionWeekly = false;
                     optionGBVisbility = false;
                     optionsScannerSelected = false;
@@ -689,6 +693,7 @@ namespace MCX
                     IsEquitys = false;
                     IsOptions = false;
                     optionSelected = false;
+                    optionWeeklySelected = false;
                     IsOptionWeekly = false;
                     optionGBVisbility = false;
                     optionsScannerSelected = false;
@@ -820,6 +825,7 @@ namespace MCX
                 if (_equitySelected)
                 {
                     optionSelected = false;
+                    optionWeeklySelected = false;
                     optionsScannerSelected = false;
                     IsEquitys = true;
                     IsOptions = false;

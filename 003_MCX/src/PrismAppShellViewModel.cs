@@ -117,7 +117,7 @@ namespace MCX
                    System.Windows.Forms.Application.DoEvents();
                 }
 
-                SYMBOLS = mcxObj.extractSymbol("mDdlSymbol", true);
+                McxSymbol = mcxObj.extractSymbol("mDdlSymbol", true);
 
 
             }
@@ -141,6 +141,10 @@ namespace MCX
                 {
                     CurrentProgress = 55;
                     GlobalCls.Instance.AllLTP = mcxObj.commoClose;
+                    // A fresh quote takes the current and open prices the user enters next.
+                    GlobalCls.Instance.lobj = new LiveMarketQuoteDataCls();
+                    OnPropertyChanged("McxLTP");
+                    OnPropertyChanged("McxOPEN");
                     GlobalCls.Instance.Script = selectedSYMBOL;
                     GlobalCls.Instance.Expiry = selectedEDate;
 
@@ -175,6 +179,43 @@ namespace MCX
                 OnPropertyChanged("McxSymbol");
             }
 
+        }
+
+        /// <summary>
+        /// The MCX symbol chosen on the commodity tab. It is the symbol LoadDataTable scrapes, with
+        /// or without an instrument, and choosing it loads its expiries from the page.
+        /// </summary>
+        public string selectedMcxSymbol
+        {
+            get
+            {
+                return _selectedSYMBOL;
+            }
+            set
+            {
+                if (value != null)
+                {
+                    _selectedSYMBOL = value;
+                    mcxObj.LoadExpiry(value);
+                    SymbolExpiry = new ObservableCollection<string>(mcxObj.McxSymbolExpiry);
+                    OnPropertyChanged("selectedMcxSymbol");
+                }
+            }
+        }
+
+        /// <summary>
+        /// The current and open prices entered after an MCX load, for Calculate.
+        /// </summary>
+        public double McxLTP
+        {
+            get { return GlobalCls.Instance.LTP; }
+            set { GlobalCls.Instance.LTP = value; }
+        }
+
+        public double McxOPEN
+        {
+            get { return GlobalCls.Instance.OPEN; }
+            set { GlobalCls.Instance.OPEN = value; }
         }
 
         public ObservableCollection<string> SymbolExpiry

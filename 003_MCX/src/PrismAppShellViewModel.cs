@@ -118,7 +118,9 @@ namespace MCX
                 }
 
                 McxSymbol = mcxObj.extractSymbol("mDdlSymbol", true);
-
+                // The new page has no expiries loaded: the symbol must be chosen again.
+                _selectedSYMBOL = null;
+                OnPropertyChanged("selectedMcxSymbol");
 
             }
 
@@ -466,7 +468,7 @@ namespace MCX
 
                     // Only options modes record the option type and set intransic. A strike of 0
                     // leaves the previous values in place.
-                    if (!IsEquitys)
+                    if (optionSelected || optionWeeklySelected)
                     {
                         if (selectedStrike > 0)
                         {
@@ -480,7 +482,7 @@ namespace MCX
                             {
 
                                 OptionGlobalCls.Instance.OT = "Put";
-                                OptionGlobalCls.Instance.intransic = GlobalCls.Instance.UNDERLYINGVALUE - selectedStrike;
+                                OptionGlobalCls.Instance.intransic = selectedStrike - GlobalCls.Instance.UNDERLYINGVALUE;
 
                             }
                         }
@@ -705,6 +707,7 @@ namespace MCX
                     IsOptionWeekly = false;
                     optionGBVisbility = false;
                     optionsScannerSelected = false;
+                    CommoditySelected = false;
                     selectedTab = 3;
                     ShowWindow<StocksScannerView>();
                 }
@@ -1485,9 +1488,9 @@ namespace MCX
             List<double> Rt = new List<double>();
 
 
-            // The loop stops at Count - 3, so with 10 prices it yields 8 log returns (pairs 0/1
-            // through 7/8). The last pair (8/9) is not included.
-            for (int i = 0; i <= _10daysPrice.Count - 3; i++)
+            // The loop stops at Count - 2, so with 10 prices it yields 9 log returns (pairs 0/1
+            // through 8/9).
+            for (int i = 0; i <= _10daysPrice.Count - 2; i++)
             {
                 // A zero or negative price gives -Infinity or NaN here, and that value spreads
                 // into every level.
@@ -1496,7 +1499,7 @@ namespace MCX
             }
 
 
-            // The mean of the returns is appended to the list. With 8 returns this makes 9 values,
+            // The mean of the returns is appended to the list. With 9 returns this makes 10 values,
             // and the average stays the same value.
             var rxbar = Rt.Average();
             Rt.Add(rxbar);
@@ -1510,7 +1513,7 @@ namespace MCX
 
             double Rt_count = Rt.Count;
 
-            // This is the population standard deviation, dividing by 9 with 8 returns. Rt always
+            // This is the population standard deviation, dividing by 10 with 9 returns. Rt always
             // has items at this point, so the -1 branch is not reached from intradayTopBottom.
             var sdev = (Rt_count > 0) ? Math.Sqrt(sum / Rt_count) : -1;
 
@@ -1896,8 +1899,7 @@ namespace MCX
         }
 
         /// <summary>
-        /// A null value, or any value set while no instrument is selected, is ignored. The banner
-        /// check runs before the new value is stored.
+        /// A null value, or any value set while no instrument is selected, is ignored.
         /// </summary>
         public string selectedSYMBOL
         {
@@ -1913,7 +1915,7 @@ namespace MCX
                     {
                         PrismAppShellControls.priceRange4display.Content = "";
 
-                        if (_selectedSYMBOL == "BANKNIFTY")
+                        if (value == "BANKNIFTY")
                         {
                             PrismAppShellControls.bankNiftyMsg.Content = "          BANK NIFTY Buy/Sell Entry ratio shuold be 0.382(T1 : Target 1)";
                         }

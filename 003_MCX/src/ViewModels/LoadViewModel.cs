@@ -45,12 +45,12 @@ namespace MCX.ViewModels
         }
 
         /// <summary>
-        /// Handles a calculation request. Messages with IsOptions set are ignored entirely.
+        /// Handles a calculation request. Messages with IsOptions or IsOptionWeekly set are ignored entirely.
         /// </summary>
         [MediatorMessageSink("Message1", ParameterType = typeof(SomeData))]
         private void Test(SomeData data)
         {
-            if (data.IsOptions == false)
+            if (data.IsOptions == false && data.IsOptionWeekly == false)
             {
                 IsIntraday = data.IsIntraday;
                 // Both this assignment and the clearing below happen within the same call, before

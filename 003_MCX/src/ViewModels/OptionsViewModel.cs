@@ -648,13 +648,13 @@ namespace MCX.ViewModels
                         this.txtbxBuy_Target6Theta = Math.Round(fMath.theta(fMath.get_dValueA(IV, UserSelectedStrike, tempStrike, DAYS_LEFT_TILL_EXPIRY), fMath.get_dValueB(IV, UserSelectedStrike, tempStrike, DAYS_LEFT_TILL_EXPIRY), UserSelectedStrike, tempStrike, DAYS_LEFT_TILL_EXPIRY, IV, OT), 3);
 
                         //Calculations for Sell trigger
-                        this.txtbxSell_underlyPremium = Math.Round(Sell_underlyPremium - fMath.thetaSpot, 3);
-                        this.txtbxSell_Target1Premium = Math.Round(Sell_Target1Premium - fMath.thetaSpot, 3);
-                        this.txtbxSell_Target2Premium = Math.Round(Sell_Target2Premium - fMath.thetaSpot, 3);
-                        this.txtbxSell_Target3Premium = Math.Round(Sell_Target3Premium - fMath.thetaSpot, 3);
-                        this.txtbxSell_Target4Premium = Math.Round(Sell_Target4Premium - fMath.thetaSpot, 3);
-                        this.txtbxSell_FinalTargetPremium = Math.Round(Sell_FinalTargetPremium - fMath.thetaSpot, 3);
-                        this.txtbxSell_ETargetStrikePremium = Math.Round(Sell_ETargetStrikePremium - fMath.thetaSpot, 3);
+                        this.txtbxSell_underlyPremium = Math.Round(Sell_underlyPremium, 3);
+                        this.txtbxSell_Target1Premium = Math.Round(Sell_Target1Premium, 3);
+                        this.txtbxSell_Target2Premium = Math.Round(Sell_Target2Premium, 3);
+                        this.txtbxSell_Target3Premium = Math.Round(Sell_Target3Premium, 3);
+                        this.txtbxSell_Target4Premium = Math.Round(Sell_Target4Premium, 3);
+                        this.txtbxSell_FinalTargetPremium = Math.Round(Sell_FinalTargetPremium, 3);
+                        this.txtbxSell_ETargetStrikePremium = Math.Round(Sell_ETargetStrikePremium, 3);
 
                         tempStrike = Sell_underlyStrike;
                         OmegaDelta = fMath.delta(fMath.get_dValueA(IV, UserSelectedStrike, tempStrike, DAYS_LEFT_TILL_EXPIRY), OT);

@@ -65,10 +65,7 @@ namespace FnOHelper
                 */
                  doc.LoadHtml(responseBody.Replace("&nbsp;", ""));
 
-                 // The check looks for the literal XPath text inside the page text, not for actual
-                 // comment nodes, so the removal loop runs only if that exact string appears in
-                 // the page.
-                 if(doc.DocumentNode.InnerText.Contains("//comment()"))
+                 if(doc.DocumentNode.SelectNodes("//comment()") != null)
                 {
                     foreach (HtmlNode node in doc.DocumentNode.SelectNodes("//comment()"))
                     {

@@ -148,7 +148,7 @@ namespace FenriZa
                                 // IndexOf needs an exact line match. If the symbol is missing, the
                                 // result is -1, the list lookup throws, and the general catch
                                 // below shows it as a live market error.
-                                int indexofelement = rowsInFile.IndexOf(_script);
+                                int indexofelement = rowsInFile.IndexOf(_SYMBOL);
                                 string _MC_EquivalentITEM = rowsInFileMC[indexofelement];
 
                                 // Placeholder {0} takes the portal's symbol id and {1} takes the
@@ -171,7 +171,7 @@ namespace FenriZa
                                 // The third URL segment is the expiry in yyyy-MM-dd form, e.g.
                                 // 2024-03-28.
                                 string sd = dateNow2.ToString("yyyy-MM-dd");
-                                URL = string.Format(INDEXPATH_MoneyControl_HTML, _script, _scriptTEMP1, sd);
+                                URL = string.Format(INDEXPATH_MoneyControl_HTML, _scriptTEMP, _scriptTEMP1, sd);
                                 HtmlAgilityPack.HtmlDocument mydoc = getWebSite(URL);
                                 // A null page skips the return and falls through to the end of the
                                 // method.

@@ -23,12 +23,13 @@ namespace MCX.Tests
     public class FnOHelperTests
     {
         [Fact]
-        public void GetWebSiteParsesThePageWithoutNbsp()
+        public void GetWebSiteParsesThePageWithoutNbspOrComments()
         {
-            using (var page = new LoopbackPage("<html><body><p id='x'>12&nbsp;500</p></body></html>"))
+            using (var page = new LoopbackPage("<html><body><!-- banner --><p id='x'>12&nbsp;500</p></body></html>"))
             {
                 var doc = new FnOHelperCls().getWebSite(page.Url);
                 Assert.Equal("12500", doc.GetElementbyId("x").InnerText);
+                Assert.Null(doc.DocumentNode.SelectNodes("//comment()"));
             }
             using (var missing = new LoopbackPage("gone", 500))
                 Assert.Null(new FnOHelperCls().getWebSite(missing.Url));

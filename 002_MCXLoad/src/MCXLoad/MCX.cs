@@ -176,7 +176,7 @@ namespace MCXLoad
                 {
                     IsTableLoaded = false;
                     // DecodeErrorMsg splits at the first comma: the title becomes "119.Data
-                    // Loading Error" and the body starts with the comma.
+                    // Loading Error" and the body is the text after the comma.
                     errorMsg = "119.Data Loading Error, Error While Loading MCX data.";
                 }
             }
@@ -413,7 +413,7 @@ namespace MCXLoad
         public bool DecodeErrorMsg(string ErrorMSG)
         {
             // ErrorMSG must contain a comma; otherwise IndexOf gives -1 and Substring throws.
-            System.Windows.MessageBox.Show(ErrorMSG.Substring(ErrorMSG.IndexOf(',')), ErrorMSG.Substring(0, ErrorMSG.IndexOf(',')));
+            System.Windows.MessageBox.Show(ErrorMSG.Substring(ErrorMSG.IndexOf(',') + 1), ErrorMSG.Substring(0, ErrorMSG.IndexOf(',')));
             return true;
         }
     }

@@ -64,6 +64,7 @@ namespace FnOHelper
 
             INSTRUMENT = _instrument;
             SYMBOL = _scriptCode;
+            TABLE = null;
             // An ampersand in a symbol would otherwise split the query string, so it is
             // percent-encoded before going into a URL; SYMBOL keeps the unencoded form.
             if (_scriptCode.Contains("&"))
@@ -74,8 +75,7 @@ namespace FnOHelper
             DateTime d;
 
             // Only the exact strings "INDEX FUTURE" and "STOCK FUTURE" are handled; any other
-            // instrument returns whatever TABLE held from an earlier call, or null on the first
-            // call.
+            // instrument returns null.
             if (_instrument == "INDEX FUTURE")
             {
                  // Convert.ToDateTime parses with the current culture and throws on an unparsable
@@ -91,8 +91,8 @@ namespace FnOHelper
                 {
                     HtmlDocument webPage = getWebSite(url);
 
-                    // If the download fails, TABLE is left unchanged, so a stale table from a
-                    // previous call can be returned.
+                    // If the download fails, TABLE stays null, so no table from a previous call
+                    // is returned.
                     if (webPage != null)
                     {
                         TABLE = get_RequiredTable_MC(webPage);
@@ -154,10 +154,9 @@ namespace FnOHelper
 
                 if (INSTRUMENT == "INDEX FUTURE")
                 {
-                    // With "||" this condition is true for any document, so the CSV branch below
-                    // it is reached only if InnerHtml is both non-null and empty in the first test
-                    // and null or empty in the second.
-                    if (webPage.DocumentNode.InnerHtml != null || webPage.DocumentNode.InnerHtml != "")
+                    // A document with content is parsed here; an empty one takes the CSV branch
+                    // below.
+                    if (webPage.DocumentNode.InnerHtml != null && webPage.DocumentNode.InnerHtml != "")
                     {
                         tableNode = webPage.DocumentNode.SelectNodes("//table").Last();
                         HtmlNodeCollection tableRows = tableNode.SelectNodes("//tr");
@@ -458,8 +457,8 @@ namespace FnOHelper
             {
                
 
-                // This condition is always true, so the parse always runs and throws if no
-                // matching div exists, since Last() is called on the SelectNodes result.
+                // This condition is always true, so the parse always runs; a page with no
+                // matching div gives null.
                 if (webPage.DocumentNode.InnerHtml != null || webPage.DocumentNode.InnerHtml != "")
                 {
                     newTable = new DataTable();
@@ -469,20 +468,23 @@ namespace FnOHelper
                     newTable.Columns.Add("pLTP");
                     newTable.Columns.Add("pOI");
 
-                    tableNode = webPage.DocumentNode.SelectNodes("//div[@class='table_optionchain mob-hide']/table").Last();
+                    tableNode = webPage.DocumentNode.SelectNodes("//div[@class='table_optionchain mob-hide']/table")?.Last();
+                    if (tableNode == null)
+                    {
+                        return null;
+                    }
 
-                    // "//tr" searches the whole document, not only this table, so rows from other
-                    // tables are visited as well.
-                    HtmlNodeCollection tableRows = tableNode.SelectNodes("//tr");
+                    // ".//tr" searches this table only, so rows of other tables are not visited.
+                    HtmlNodeCollection tableRows = tableNode.SelectNodes(".//tr");
 
 
                     foreach (HtmlNode node in tableRows)
                     {
-                        string[] arrData = node.SelectNodes("td").Select(td => td.InnerText).ToArray();
-                        int arrLen =  arrData.Length;
+                        string[] arrData = node.SelectNodes("td")?.Select(td => td.InnerText).ToArray();
+                        int arrLen =  arrData?.Length ?? 0;
 
-                        // Single-cell rows are skipped; other rows need at least 11 cells or the
-                        // indexing below throws.
+                        // Rows of header cells only and single-cell rows are skipped; other rows
+                        // need at least 11 cells or the indexing below throws.
                         if (arrData != null && arrLen != 1)
                         {
                             string first = arrData[0];
@@ -496,7 +498,7 @@ namespace FnOHelper
                             fourth = Regex.Replace(fourth, "[^.0-9]", "");
                             fifth = Regex.Replace(fifth, "[^.0-9]", "");
 
-                            fifth.Substring(fifth.Length - 3);
+                            if (fifth.Length >= 3) fifth.Substring(fifth.Length - 3);
 
                             sixth = Regex.Replace(sixth, "[^.0-9]", "");
                             tenth = Regex.Replace(tenth, "[^.0-9]", ""); 

@@ -1,5 +1,7 @@
 using System;
 using System.Data;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using FenriZa;
 using FnOHelper;
@@ -33,6 +35,39 @@ namespace MCX.Tests
             }
             using (var missing = new LoopbackPage("gone", 500))
                 Assert.Null(new FnOHelperCls().getWebSite(missing.Url));
+        }
+
+        static string Row(params string[] cells)
+        {
+            return "<tr><td>" + string.Join("</td><td>", cells) + "</td></tr>";
+        }
+
+        [Fact]
+        public void DownloadWebPageReadsOnlyTheChainTableAndNeverAnEarlierOne()
+        {
+            var helper = new FnOHelperCls();
+            var url = typeof(FnOHelperCls).GetField("IndexFutureUrl_MoneyControl", BindingFlags.NonPublic | BindingFlags.Instance);
+            string chain = "<html><body><table>" + Row("Spot", "18,000") + "</table>" +
+                "<div class='table_optionchain mob-hide'><table><tr><th>OI</th><th>Strike</th></tr>" +
+                Row("1,200", "", "", "", "150.5", "18,000.00", "80", "", "", "", "900") +
+                Row("300", "", "", "", "4.5", "95", "-", "", "", "", "") + "</table></div></body></html>";
+            using (var page = new LoopbackPage(chain))
+            {
+                url.SetValue(helper, page.Url + "{0}/{1}");
+                var table = helper.downloadWebPage("INDEX FUTURE", "NIFTY", "2024-03-28");
+                Assert.Equal(new[] { "18000.00", "95" }, table.Rows.Cast<DataRow>().Select(r => (string)r["StrikePrice"]));
+                Assert.Equal("-", table.Rows[1]["pLTP"]);
+            }
+            using (var failed = new LoopbackPage("gone", 500))
+            {
+                url.SetValue(helper, failed.Url + "{0}/{1}");
+                Assert.Null(helper.downloadWebPage("INDEX FUTURE", "NIFTY", "2024-03-28"));
+            }
+            using (var noChain = new LoopbackPage("<html><body><p>No data for this expiry</p></body></html>"))
+            {
+                url.SetValue(helper, noChain.Url + "{0}/{1}");
+                Assert.Null(helper.downloadWebPage("INDEX FUTURE", "NIFTY", "2024-03-28"));
+            }
         }
 
         [Fact]

@@ -15,8 +15,8 @@ namespace FenriZa
 
     /// <summary>
     /// Builds a quote for one instrument: equity, stock, index or currency future. Network and
-    /// parse failures are shown in message boxes rather than thrown, so a caller gets null or the
-    /// last quote object instead of an exception.
+    /// parse failures are shown in message boxes rather than thrown, so a caller gets null
+    /// instead of an exception.
     /// </summary>
     public class LiveMarketQuoteCls
     {
@@ -143,6 +143,7 @@ namespace FenriZa
 
                                 List<string> rowsInFileMC = new List<string>(); // Creating List of type string         
                                 var response2 = client1.GetStringAsync("https://symbols.example/symbols/STK_MC.txt").Result; // Reads raw txt file
+                                client1.Dispose();
                                 rowsInFileMC = response2.Split(new string[] { "\n" }, StringSplitOptions.None).ToList(); // Convert to List
 
                                 // IndexOf needs an exact line match. If the symbol is missing, the
@@ -204,12 +205,12 @@ namespace FenriZa
                                     URL = EQUITYPATH_NIFTY_50;
                                     Get_Complete_Data();
 
-                                    // Contains is a plain substring test. A short symbol can match
-                                    // inside a longer symbol or another field, and the window
-                                    // below then starts at that first occurrence.
-                                    if (_downloadedPacket.Contains(_SYMBOL))
+                                    // The symbol is matched as a whole quoted value, so a short
+                                    // symbol does not match inside a longer symbol or another
+                                    // field; the window below starts at the symbol itself.
+                                    if (_downloadedPacket.Contains("\"" + _SYMBOL + "\""))
                                     {
-                                        int start = _downloadedPacket.IndexOf(_SYMBOL);
+                                        int start = _downloadedPacket.IndexOf("\"" + _SYMBOL + "\"") + 1;
                                         int lengthRequired = 150;
 
                                         // The window is a fixed 152 characters from the symbol's
@@ -250,9 +251,9 @@ namespace FenriZa
                                         URL = EQUITYPATH_NIFTY_NEXT_50;
                                         Get_Complete_Data();
 
-                                        if (_downloadedPacket.Contains(_SYMBOL))
+                                        if (_downloadedPacket.Contains("\"" + _SYMBOL + "\""))
                                         {
-                                            int start = _downloadedPacket.IndexOf(_SYMBOL);
+                                            int start = _downloadedPacket.IndexOf("\"" + _SYMBOL + "\"") + 1;
                                             int lengthRequired = 150;
 
                                             _downloadedPacket = _downloadedPacket.Substring(start, (lengthRequired + 2));
@@ -279,14 +280,14 @@ namespace FenriZa
                                         {
                                             // If the symbol is in none of the three lists, this
                                             // branch ends without a return and the method returns
-                                            // the previous liveObj, or null on the first call.
+                                            // null.
                                             _downloadedPacket = null;
                                             URL = EQUITYPATH_NIFTY_MIDCAP_400;
                                             Get_Complete_Data();
 
-                                            if (_downloadedPacket.Contains(_SYMBOL))
+                                            if (_downloadedPacket.Contains("\"" + _SYMBOL + "\""))
                                             {
-                                                int start = _downloadedPacket.IndexOf(_SYMBOL);
+                                                int start = _downloadedPacket.IndexOf("\"" + _SYMBOL + "\"") + 1;
                                                 int lengthRequired = 150;
 
                                                 _downloadedPacket = _downloadedPacket.Substring(start, (lengthRequired + 2));
@@ -341,9 +342,9 @@ namespace FenriZa
             {
                 MessageBox.Show("Live market error :" + ex.Message);
             }
-            // The return is the object from the most recent successful parse on this instance, or
-            // null if none has run yet. A failed call can therefore hand back an older quote.
-            return liveObj;
+            // A quote parsed by this call has been returned above, so reaching here means there is
+            // none; an earlier call's quote is not handed back.
+            return null;
         }
 
         #region Get_Live_Data
@@ -556,8 +557,8 @@ namespace FenriZa
         {
             liveObj = new LiveMarketQuoteDataCls();
             string data_ltp = _LTP, marketLot = _marketLot;
-            liveObj.marketLot = Convert.ToDouble(marketLot);
-            liveObj.ltp = Convert.ToDouble(data_ltp);
+            liveObj.marketLot = Convert.ToDouble(marketLot, CultureInfo.InvariantCulture);
+            liveObj.ltp = Convert.ToDouble(data_ltp, CultureInfo.InvariantCulture);
 
             foreach (string item in RawArray)
             {
@@ -812,7 +813,7 @@ namespace FenriZa
             {
                 dataOpen = temp_error;
             }
-            return Convert.ToDouble(dataOpen.Substring(dataOpen.IndexOf(":") + 1));
+            return Convert.ToDouble(dataOpen.Substring(dataOpen.IndexOf(":") + 1), CultureInfo.InvariantCulture);
         }
         #endregion
 
@@ -996,25 +997,25 @@ namespace FenriZa
                 {
                     string data_open = item;
                     data_open = Regex.Replace(data_open, @"[^.0-9]", "");
-                    liveObj.open = Convert.ToDouble(data_open);
+                    liveObj.open = Convert.ToDouble(data_open, CultureInfo.InvariantCulture);
                 }
                 else if (item.Contains("ltP")) // "ltP":129.1, - NSE SITE
                 {
                     string data_ltp = item;
                     data_ltp = Regex.Replace(data_ltp, @"[^.0-9]", "");
-                    liveObj.ltp = Convert.ToDouble(data_ltp);
+                    liveObj.ltp = Convert.ToDouble(data_ltp, CultureInfo.InvariantCulture);
                 }
                 else if (item.Contains("high"))
                 {
                     string data_high = item;
                     data_high = Regex.Replace(data_high, @"[^.0-9]", "");
-                    liveObj.high = Convert.ToDouble(data_high);
+                    liveObj.high = Convert.ToDouble(data_high, CultureInfo.InvariantCulture);
                 }
                 else if (item.Contains("low"))
                 {
                     string data_low = item;
                     data_low = Regex.Replace(data_low, @"[^.0-9]", "");
-                    liveObj.low = Convert.ToDouble(data_low);
+                    liveObj.low = Convert.ToDouble(data_low, CultureInfo.InvariantCulture);
                 }
 
             }
@@ -1037,25 +1038,25 @@ namespace FenriZa
                 {
                     string data_open = item;
                     data_open = Regex.Replace(data_open, @"[^.0-9]", "");
-                    liveObj.open = Convert.ToDouble(data_open);
+                    liveObj.open = Convert.ToDouble(data_open, CultureInfo.InvariantCulture);
                 }
                 else if (item.Contains("lastPrice"))
                 {
                     string data_ltp = item;
                     data_ltp = Regex.Replace(data_ltp, @"[^.0-9]", "");
-                    liveObj.ltp = Convert.ToDouble(data_ltp);
+                    liveObj.ltp = Convert.ToDouble(data_ltp, CultureInfo.InvariantCulture);
                 }
                 else if (item.Contains("dayHigh"))
                 {
                     string data_high = item;
                     data_high = Regex.Replace(data_high, @"[^.0-9]", "");
-                    liveObj.high = Convert.ToDouble(data_high);
+                    liveObj.high = Convert.ToDouble(data_high, CultureInfo.InvariantCulture);
                 }
                 else if (item.Contains("dayLow"))
                 {
                     string data_low = item;
                     data_low = Regex.Replace(data_low, @"[^.0-9]", "");
-                    liveObj.low = Convert.ToDouble(data_low);
+                    liveObj.low = Convert.ToDouble(data_low, CultureInfo.InvariantCulture);
                 }
                 else if (item.Contains("previousClose"))
                 {

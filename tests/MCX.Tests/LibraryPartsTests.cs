@@ -1,7 +1,9 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using FenriZa;
 using FnOHelper;
@@ -149,7 +151,15 @@ namespace MCX.Tests
         }
 
         [Fact]
-        public void RequiredTableMcReadsTheQuotePage()
+        public void RequiredTableMcReadsTheQuotePageInAnyCulture()
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try { RequiredTableMcReadsTheQuotePage(); }
+            finally { Thread.CurrentThread.CurrentCulture = culture; }
+        }
+
+        static void RequiredTableMcReadsTheQuotePage()
         {
             var doc = new HtmlAgilityPack.HtmlDocument();
             doc.LoadHtml("<html><body><p class='r_28 FL'>1250.5</p>" +

@@ -43,9 +43,10 @@ namespace siteDownLoadHelper
             if (!downloader.IsBusy)
             {
                 downloader.DownloadDataAsync(_url);
-                // Blocks the caller until the download ends, pumping window messages so the
-                // interface stays responsive and progress events can be delivered.
-                while (downloader.IsBusy)
+                // Blocks the caller until the completed handler has stored the result, pumping
+                // window messages so the interface stays responsive and progress and completion
+                // events can be delivered.
+                while (downloader.IsBusy || downloadedData == null)
                 {
                     Thread.Sleep(1000);
                     Application.DoEvents();
@@ -63,7 +64,7 @@ namespace siteDownLoadHelper
             {
                 // e.Result throws when the download failed or was cancelled, which leads to the
                 // empty string below.
-                downloadedData = Encoding.Default.GetString(e.Result);
+                downloadedData = Encoding.UTF8.GetString(e.Result);
             }
             catch (Exception)
             {

@@ -235,14 +235,14 @@ namespace MCXLoad
             commoHigh = new List<double>();
             commoLow = new List<double>();
             commoClose = new List<double>();
-            const string columnXpath = "//tr[{0}]/td[{1}]";
+            const string columnXpath = ".//tr[{0}]/td[{1}]";
             string columnCollection;
             try
             {
                 HtmlAgilityPack.HtmlNode tdocNode = doc.DocumentNode.SelectSingleNode("//tbody[1]");
-                // An XPath starting with // searches from the document root even when run on
-                // tdocNode, so every tr on the page is counted.
-                int range = tdocNode.SelectNodes("//tr").Count<HtmlNode>();
+                // The XPaths start with .// so they search only within tdocNode: rows of other
+                // tables on the page are neither counted nor read.
+                int range = tdocNode.SelectNodes(".//tr").Count<HtmlNode>();
                 // Row 1 is skipped as the header, so at most 11 rows are read. With 20 rows, range
                 // becomes 12 and each list gets 11 values.
                 if (range > 12) range = 12;

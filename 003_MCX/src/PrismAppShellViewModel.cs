@@ -20,6 +20,7 @@ using ltp10Days;
 using siteDownLoadHelper;
 using FenriZa;
 using System.Data;
+using System.Globalization;
 using MCX.Global;
 using MCXLoad;
 using System.Runtime.Remoting.Contexts;
@@ -923,17 +924,18 @@ namespace MCX
 
 
 
-        private void filterCallOrPutOptions()
+        private bool filterCallOrPutOptions()
         {
             try
             {
                 CallStrike = FnOHelperCls.filter_TradingStrike(OptionGlobalCls.OptionChain, "StrikePrice", "cLTP");
 
                 PutStrike = FnOHelperCls.filter_TradingStrike(OptionGlobalCls.OptionChain, "StrikePrice", "pLTP");
+                return true;
             }
             catch (Exception)
             {
-
+                return false;
             }
         }
 
@@ -1143,14 +1145,12 @@ namespace MCX
 
 
 
-                            if (OptionGlobalCls.OptionChain != null)
+                            CurrentProgress = 91;
+                            // Filtering must happen after the chain is stored in OptionGlobalCls,
+                            // because the filter reads OptionChain from there; a chain it cannot
+                            // filter counts as not loaded.
+                            if (OptionGlobalCls.OptionChain != null && filterCallOrPutOptions())
                             {
-                                CurrentProgress = 91;
-                                // Filtering must happen after the chain is stored in
-                                // OptionGlobalCls, because the filter reads OptionChain from
-                                // there.
-                                filterCallOrPutOptions();
-
                                 CurrentProgress = 95;
                                 // Strikes has no setter. Raising the change makes the view re-read
                                 // the call or put dictionary that was just filled.
@@ -1265,8 +1265,8 @@ namespace MCX
                         // for positional calculation database downloadaed data needed
                         CurrentProgress = 65;
 
-                        // This fallback runs only when the month download failed. Its result is
-                        // used only as a success/failure signal, and AllLTP is not filled from it.
+                        // This fallback runs only when the month download failed. AllLTP is filled
+                        // from its closes.
                         List<string> _11ltpPolyfit = download11daysLTPfromDB._11daysLTPfromDB(_selectedInstrument, _selectedSYMBOL, _selectedEDate, historicDBUrl);
 
                         String _11LTPList = string.Join("", _11ltpPolyfit.ToArray());
@@ -1274,6 +1274,7 @@ namespace MCX
 
                         if (_11LTPsplited != null)
                         {
+                            GlobalCls.Instance.AllLTP = _11LTPsplited.Where(ltp => !string.IsNullOrWhiteSpace(ltp)).Select(ltp => Convert.ToDouble(ltp, CultureInfo.InvariantCulture)).ToList();
                             CurrentProgress = 75;
                         }
                         else
@@ -2170,9 +2171,9 @@ namespace MCX
         }
 
         /// <summary>
-        /// Returns the number of days from now to the expiry held in GlobalCls, plus 2. It returns
-        /// 0 when no expiry is set. DateTime.Parse uses the current culture and throws on text it
-        /// cannot read.
+        /// Returns the number of calendar days from today to the expiry held in GlobalCls: 0 on
+        /// the expiry day, negative after it. It returns 0 when no expiry is set. DateTime.Parse
+        /// uses the current culture and throws on text it cannot read.
         /// </summary>
         public int GetDaysLeft4Expiry()
         {
@@ -2185,10 +2186,9 @@ namespace MCX
                 DateTime Today = DateTime.Now;
                 int td = Today.Day;
 
-                // TimeSpan.Days truncates toward zero, and the parsed expiry is at midnight. For
-                // example, an expiry 1.5 days ahead gives 1 + 2 = 3, and an expiry 10 hours in the
-                // past gives 0 + 2 = 2.
-                int den = (expirydate - Today).Days + 2;
+                // Both dates are at midnight, so the difference is whole days. For example, an
+                // expiry tomorrow gives 1, and an expiry today gives 0.
+                int den = (expirydate - Today.Date).Days;
 
 
                 return den;

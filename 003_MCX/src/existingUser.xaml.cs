@@ -68,7 +68,7 @@ namespace MCX{
                     // Both land in the catch below.
                     string Major_VERSION = VERSION.Substring(0, VERSION.IndexOf(".")).ToString();
 
-                    if (int.Parse(Major_VERSION) < 8){
+                    if (int.Parse(Major_VERSION) < 9){
                         MessageBox.Show("Application needs Internet Explorer 9 or Above.");
                         return;
                     }

@@ -135,8 +135,10 @@ namespace MCX
                                     string password = ConstantCls.registrationURL;
 
                                     // Placeholders {0}..{5} take username, email, mobile, name,
-                                    // city and date, in that order.
-                                    string registrationURL = String.Format(password, username, emailID, mobileNumber, name, cityName, DateTime.Now.Date.ToString("dMMMyyyy"));
+                                    // city and date, in that order. The typed values are
+                                    // percent-encoded, so a character such as '&' stays inside
+                                    // its own parameter.
+                                    string registrationURL = String.Format(password, Uri.EscapeDataString(username), Uri.EscapeDataString(emailID), Uri.EscapeDataString(mobileNumber), Uri.EscapeDataString(name), Uri.EscapeDataString(cityName), DateTime.Now.Date.ToString("dMMMyyyy"));
 
                                     downloadSiteCls profileCheckerObj2 = new downloadSiteCls(new Uri(registrationURL));
 
@@ -252,8 +254,8 @@ namespace MCX
         }
 
         /// <summary>
-        /// The marker test is a plain substring check, so a page containing "username" anywhere but
-        /// with no element of that id makes GetElementbyId return null and InnerHtml throw.
+        /// The marker test is a plain substring check; a page containing "username" anywhere but
+        /// with no element of that id counts as no usable reply.
         /// </summary>
         private string Is_ProfilePresent(string downloadedData)
         {
@@ -263,6 +265,10 @@ namespace MCX
                 {
                     _htmlDoc = new HtmlDocument();
                     _htmlDoc.LoadHtml(downloadedData);
+                    if (_htmlDoc.GetElementbyId("username") == null)
+                    {
+                        return string.Empty;
+                    }
                     // Any inner text other than "validusername" counts as a new user.
                     if (_htmlDoc.GetElementbyId("username").InnerHtml == "validusername")
                     {
@@ -286,7 +292,7 @@ namespace MCX
 
         /// <summary>
         /// Empty means no usable reply, so the caller shows a server error. Any element text other
-        /// than "useridcreated" is reported as FAILED.
+        /// than "useridcreated", or no element of that id, is reported as FAILED.
         /// </summary>
         private string newUserInsertionStatus(string downloadedData)
         {
@@ -296,11 +302,11 @@ namespace MCX
                 {
                     _htmlDoc = new HtmlDocument();
                     _htmlDoc.LoadHtml(downloadedData);
-                    if (_htmlDoc.GetElementbyId("username").InnerHtml == "useridcreated")
+                    if (_htmlDoc.GetElementbyId("username")?.InnerHtml == "useridcreated")
                     {
                         return "SUCCESS";
                     }
-                    else if (_htmlDoc.GetElementbyId("username").InnerHtml == "useridnotcreated")
+                    else if (_htmlDoc.GetElementbyId("username")?.InnerHtml == "useridnotcreated")
                     {
                         return "FAILED";
                     }

@@ -170,10 +170,9 @@ namespace MCX
             // next line reads. Every calculation downloads the volatilities again.
             _1SDcomoVola();
             // The volatility list is indexed by the symbol's position in the combo box, so both
-            // service responses must list the symbols in the same order and count. A symbol
-            // missing from the box gives an index of -1, and this line then throws
-            // ArgumentOutOfRangeException.
-            COMOcalculatedVola = get__1SDcomoVola[COMOindex];
+            // service responses must list the symbols in the same order and count. A symbol with
+            // no volatility at its position leaves COMOcalculatedVola null.
+            COMOcalculatedVola = COMOindex < get__1SDcomoVola.Count ? get__1SDcomoVola[COMOindex] : null;
         }
         
         #region commodityCalc
@@ -198,7 +197,8 @@ namespace MCX
         /// </summary>
         void commodityCalc(object O)
         {
-            if (string.IsNullOrWhiteSpace(oneSDcommodityTradeWindow.txtBxDaysToHold.Text))
+            // Intraday always uses one holding day, so only positional needs the days box.
+            if (oneSDcommodityTradeWindow.COMOrbIntraday.IsChecked != true && string.IsNullOrWhiteSpace(oneSDcommodityTradeWindow.txtBxDaysToHold.Text))
             {
                 MessageBox.Show("Enter Holding Days", "INVALID INPUT", MessageBoxButton.OKCancel, MessageBoxImage.Exclamation);
                 // Every rejected input hides the targets panel, so a visible panel always shows
@@ -206,19 +206,19 @@ namespace MCX
                 oneSDcommodityTradeWindow.comoTargets_Dockpanel.Visibility = Visibility.Hidden;
                 return;
             }
-            // This check runs before the intraday or positional choice is read, so the days box
-            // must hold a whole number from 2 to 10 even for intraday, where the value is later
-            // replaced by 1. int.Parse throws FormatException on non-numeric text such as "2.5" or
-            // "two".
-            if (int.Parse(oneSDcommodityTradeWindow.txtBxDaysToHold.Text) < 2 || int.Parse(oneSDcommodityTradeWindow.txtBxDaysToHold.Text) > 10)
+            // Outside intraday the days box must hold a whole number from 2 to 10; text that is
+            // not a whole number, such as "2.5" or "two", is rejected the same way.
+            int days;
+            if (oneSDcommodityTradeWindow.COMOrbIntraday.IsChecked != true && (!int.TryParse(oneSDcommodityTradeWindow.txtBxDaysToHold.Text, out days) || days < 2 || days > 10))
             {
                 MessageBox.Show("Enter Valid Days", "INVALID DAYs", MessageBoxButton.OKCancel, MessageBoxImage.Exclamation);
                 oneSDcommodityTradeWindow.comoTargets_Dockpanel.Visibility = Visibility.Hidden;
                 return;
             }
-            // Both price boxes and one of the two holding modes are required. When any is missing,
-            // the targets panel is hidden so earlier results are not shown against new inputs.
-            if (string.IsNullOrWhiteSpace(oneSDcommodityTradeWindow.openPriceTextbox.Text) || string.IsNullOrWhiteSpace(oneSDcommodityTradeWindow.currentPriceTextbox.Text) || (oneSDcommodityTradeWindow.COMOrbIntraday.IsChecked == false && oneSDcommodityTradeWindow.COMOrbPositional.IsChecked == false))
+            // A symbol, both prices as numbers and one of the two holding modes are required.
+            // When any is missing, the targets panel is hidden so earlier results are not shown
+            // against new inputs.
+            if (oneSDcommodityTradeWindow.ACB_como_ScriptCode.SelectedItem == null || !double.TryParse(oneSDcommodityTradeWindow.openPriceTextbox.Text, out _) || !double.TryParse(oneSDcommodityTradeWindow.currentPriceTextbox.Text, out _) || (oneSDcommodityTradeWindow.COMOrbIntraday.IsChecked == false && oneSDcommodityTradeWindow.COMOrbPositional.IsChecked == false))
             {
                 MessageBox.Show("You have not given all Inputs", "INVALID INPUT/s", MessageBoxButton.OKCancel, MessageBoxImage.Exclamation);
                 oneSDcommodityTradeWindow.comoTargets_Dockpanel.Visibility = Visibility.Hidden;
@@ -247,6 +247,12 @@ namespace MCX
                 // This must run before doubleIV is read, because it fills COMOcalculatedVola.
                 VolaForSelectedSymbol();
                 string IV = COMOcalculatedVola;
+                if (IV == null)
+                {
+                    MessageBox.Show("Volatility not found for the selected symbol", "INVALID INPUT", MessageBoxButton.OKCancel, MessageBoxImage.Exclamation);
+                    oneSDcommodityTradeWindow.comoTargets_Dockpanel.Visibility = Visibility.Hidden;
+                    return;
+                }
                 double doubleIV = Convert.ToDouble(IV);
                 double upB = StocksScannerfMathCls.CalcTargets(CStrike, StocksScannerRatios.baseRatioBEorSL, doubleIV, holdDays, 1);
                 // Each level is rounded to three decimals for display only. Later steps use the

@@ -125,8 +125,7 @@ namespace MCX.ViewModels
                 // CheckBetweenCycle takes the upper index first. For growth cycles the higher
                 // target sits at the larger index, so the order is (7, 0).
                 Cycle = CheckBetweenCycle(refPrice, 7, 0, "Cycle 1, ");
-                // The Cycle setter drops blank values, so a failed check leaves the previous Cycle
-                // text in place. This test then reads that previous value, not the empty result.
+                // A failed check sets Cycle blank, so the next cycle is checked.
                 if (string.IsNullOrWhiteSpace(Cycle))
                 {
                     Cycle = CheckBetweenCycle(refPrice, 15, 8, "Cycle 2, ");
@@ -179,14 +178,15 @@ namespace MCX.ViewModels
                         {
                             DC3border = (Brush)new BrushConverter().ConvertFromString("Green");
 
-                            // Decay cycles always pair the nearest level with the one just before
-                            // it, without checking which side of the price lies. The bounds are
-                            // strict, so a nearest level at the cycle's entry or last target
-                            // leaves Message unchanged.
+                            // Decay levels fall as the index rises, so a nearest level at or
+                            // below the price pairs with the one just before it, and one above
+                            // the price with the one just after it. The bounds are strict, so a
+                            // nearest level at the cycle's entry or last target leaves Message
+                            // unchanged.
                             if (bestMatchIndex > 40 && bestMatchIndex < 47)
                             {
 
-                                var consecutiveNo = bestMatchIndex - 1;
+                                var consecutiveNo = bestMatch.Value <= refPrice ? bestMatchIndex - 1 : bestMatchIndex + 1;
                                 paintBoth(bestMatchIndex, consecutiveNo);
 
                             }
@@ -199,7 +199,7 @@ namespace MCX.ViewModels
                         if (bestMatchIndex > 32 && bestMatchIndex < 39)
                         {
 
-                            var consecutiveNo = bestMatchIndex - 1;
+                            var consecutiveNo = bestMatch.Value <= refPrice ? bestMatchIndex - 1 : bestMatchIndex + 1;
                             paintBoth(bestMatchIndex, consecutiveNo);
 
                         }
@@ -212,7 +212,7 @@ namespace MCX.ViewModels
                     if (bestMatchIndex > 24 && bestMatchIndex < 31)
                     {
 
-                        var consecutiveNo = bestMatchIndex - 1;
+                        var consecutiveNo = bestMatch.Value <= refPrice ? bestMatchIndex - 1 : bestMatchIndex + 1;
                         paintBoth(bestMatchIndex, consecutiveNo);
 
                     }
@@ -454,13 +454,8 @@ namespace MCX.ViewModels
             }
             set
             {
-                // Blank values are ignored, so Cycle can never be cleared back to empty once it
-                // has been set.
-                if (!string.IsNullOrWhiteSpace(value))
-                {
-                    this._Cycle = value;
-                    this.OnPropertyChanged("Cycle");
-                }
+                this._Cycle = value;
+                this.OnPropertyChanged("Cycle");
             }
         }
 

@@ -88,14 +88,17 @@ namespace MCX.ViewModels
             {
                 if (OptionGlobalCls.OptionChain != null && GlobalCls.Instance.AllLTP!=null)
                 {
-                    // A non-positive day count leaves DAYS_LEFT_TILL_EXPIRY at its previous value,
-                    // which starts at 0. CalculatePremium then shows the "No Time Value" message
-                    // instead of pricing.
+                    // A non-positive day count sets DAYS_LEFT_TILL_EXPIRY to 0. CalculatePremium
+                    // then shows the "No Time Value" message instead of pricing.
                     if (GetDaysLeft4Expiry() > 0)
                     {
                         // GetDaysLeft4Expiry parses the expiry a second time here. Both calls must
                         // agree, so the expiry string must not change in between.
                         this.DAYS_LEFT_TILL_EXPIRY = GetDaysLeft4Expiry();
+                    }
+                    else
+                    {
+                        this.DAYS_LEFT_TILL_EXPIRY = 0;
                     }
 
                     // Keeps only the last 10 closes. ToList builds a new list, so the Add further
@@ -173,6 +176,10 @@ namespace MCX.ViewModels
                     if (GetDaysLeft4Expiry() > 0)
                     {
                         this.DAYS_LEFT_TILL_EXPIRY = GetDaysLeft4Expiry();
+                    }
+                    else
+                    {
+                        this.DAYS_LEFT_TILL_EXPIRY = 0;
                     }
 
                    
@@ -374,9 +381,9 @@ namespace MCX.ViewModels
                                 // toggle in Test does not flip.
                                 GlobalCls.optionIntradayCalculated = true;
                             }
-                            catch (Exception)
+                            catch (Exception ex)
                             {
-                                //No file found
+                                MessageBox.Show(ex.Message, "Option table error");
                             }
                         }
                         else

@@ -319,7 +319,6 @@ namespace MCX.Views
                     _register.Headers.Add("user-agent", "Mozilla/5.0 (Windows NT 6.1; WOW64) AppleWebKit/537.31 (KHTML, like Gecko) Chrome/26.0.1410.64 Safari/537.31");
                     _register.Proxy = null;
                     response = _register.DownloadString(new Uri(newUserRegistrationUrl));
-                    _register.Dispose();
                 }
                 catch (WebException)
                 {
@@ -328,6 +327,10 @@ namespace MCX.Views
                 catch (Exception)
                 {
                     response = null;
+                }
+                finally
+                {
+                    _register.Dispose();
                 }
             }
 

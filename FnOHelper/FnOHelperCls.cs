@@ -116,9 +116,9 @@ namespace FnOHelper
 
                 downloadSiteCls downloadSite = new downloadSiteCls(new Uri(urlMC));
 
-                string result1 = downloadSite.getSite();
+                string symbolCode = downloadSite.getSite();
 
-                string url = formatURL(_instrument, result1, EXPIRY);
+                string url = formatURL(_instrument, symbolCode, EXPIRY);
 
 
                 if (string.IsNullOrWhiteSpace(url)) { }
@@ -159,10 +159,9 @@ namespace FnOHelper
                     if (webPage.DocumentNode.InnerHtml != null && webPage.DocumentNode.InnerHtml != "")
                     {
                         tableNode = webPage.DocumentNode.SelectNodes("//table").Last();
-                        HtmlNodeCollection tableRows = tableNode.SelectNodes("//tr");
                         // Indexing row 13 throws if the page has fewer than 14 rows, so a short
                         // page fails here before any parsing.
-                        var node = tableNode.SelectNodes("//tr").ElementAt(13);
+                        tableNode.SelectNodes("//tr").ElementAt(13);
                         DataTable dt1 = new DataTable();
                         var rows = webPage.DocumentNode.SelectNodes("//tr[td]");
 
@@ -223,8 +222,7 @@ namespace FnOHelper
                             DataRow dr = dt1.Rows[i];
                             for (int rr = 0; rr <= dt1.Columns.Count - 1; rr++)
                             {
-                                object str = dr[rr];
-                                var s = Convert.ToString(str);
+                                var s = Convert.ToString(dr[rr]);
 
                                 // Thousands separators and spaces are removed so that, for
                                 // example, "1,23,450" becomes "123450".
@@ -237,19 +235,15 @@ namespace FnOHelper
                             }
 
                         }
-
-                        var totalRows = dt1.Rows.Count;
-
-                        var totalColumns = dt1.Columns.Count;
                         resultTable = dt1;
                     }
 
                     else if (webPage.DocumentNode.InnerHtml == null || webPage.DocumentNode.InnerHtml == "")
                     {
-                        string strMONTHLY = "";
-                        string strMONTHLY0 = "";
+                        string csvURL = "";
+                        string monthlyExpiry = "";
                         string url = EXPIRYURL + "IDX-STKexpiry.txt";
-                        string responseBody = new DownloadSiteHelper().getSite2(url);
+                        string responseBody = new DownloadSiteHelper().getSiteText(url);
                         responseBody = responseBody.Replace("\r", "");
 
                         if (!string.IsNullOrWhiteSpace(responseBody))
@@ -258,52 +252,51 @@ namespace FnOHelper
                             // monthly or weekly expiry, compared against EXPIRY in yyyy-MM-dd
                             // form.
                             var infos = new ObservableCollection<string>((responseBody.Split('\n').ToList()));
-                            strMONTHLY0 = infos.First();
+                            monthlyExpiry = infos.First();
                         }
 
-                        string url1 = EXPIRYURL + "IDX-STKexpiryWeek.txt";
-                        string strWEEKLY0 = "";
-                        string responseBody1 = new DownloadSiteHelper().getSite2(url1);
-                        responseBody1 = responseBody1.Replace("\r", "");
+                        string weeklyURL = EXPIRYURL + "IDX-STKexpiryWeek.txt";
+                        string weeklyExpiry = "";
+                        string weeklyResponseBody = new DownloadSiteHelper().getSiteText(weeklyURL);
+                        weeklyResponseBody = weeklyResponseBody.Replace("\r", "");
 
-                        if (!string.IsNullOrWhiteSpace(responseBody1))
+                        if (!string.IsNullOrWhiteSpace(weeklyResponseBody))
                         {
-                            var infos1 = new ObservableCollection<string>((responseBody1.Split('\n').ToList()));
-                            strWEEKLY0 = infos1.First();
+                            var weeklyInfos = new ObservableCollection<string>((weeklyResponseBody.Split('\n').ToList()));
+                            weeklyExpiry = weeklyInfos.First();
                         }
 
 
                         if (SYMBOL == "NIFTY")
                         {
                             // For NIFTY and BANKNIFTY, a date matching neither the monthly nor the
-                            // weekly expiry leaves strMONTHLY empty, and WebRequest.Create then
+                            // weekly expiry leaves csvURL empty, and WebRequest.Create then
                             // throws.
-                            if (EXPIRY == strMONTHLY0)  // monthly
+                            if (EXPIRY == monthlyExpiry)  // monthly
                             {
-                                strMONTHLY = "https://www.optionsdata.example/PHPusedForSoftwares/optionChain/option-chain-nifty-monthly.csv";
+                                csvURL = "https://www.optionsdata.example/PHPusedForSoftwares/optionChain/option-chain-nifty-monthly.csv";
                             }
-                            else if (EXPIRY == strWEEKLY0) // weekly
+                            else if (EXPIRY == weeklyExpiry) // weekly
                             {
-                                strMONTHLY = "https://www.optionsdata.example/PHPusedForSoftwares/optionChain/option-chain-nifty-weekly.csv";
+                                csvURL = "https://www.optionsdata.example/PHPusedForSoftwares/optionChain/option-chain-nifty-weekly.csv";
                             }
                         }
                         else if (SYMBOL == "BANKNIFTY")
                         {
-                            if (EXPIRY == strMONTHLY0)
+                            if (EXPIRY == monthlyExpiry)
                             {
-                                strMONTHLY = "https://www.optionsdata.example/PHPusedForSoftwares/optionChain/option-chain-banknifty-monthly.csv";
+                                csvURL = "https://www.optionsdata.example/PHPusedForSoftwares/optionChain/option-chain-banknifty-monthly.csv";
                             }
-                            else if (EXPIRY == strWEEKLY0)
+                            else if (EXPIRY == weeklyExpiry)
                             {
-                                strMONTHLY = "https://www.optionsdata.example/PHPusedForSoftwares/optionChain/option-chain-banknifty-weekly.csv";
+                                csvURL = "https://www.optionsdata.example/PHPusedForSoftwares/optionChain/option-chain-banknifty-weekly.csv";
                             }
 
                         }
 
                         DataTable dt = new DataTable();
-                        var request11 = (HttpWebRequest)WebRequest.Create(strMONTHLY);
-                        var response = (HttpWebResponse)request11.GetResponse();
-                        List<string> myList = new List<string>();
+                        var request = (HttpWebRequest)WebRequest.Create(csvURL);
+                        var response = (HttpWebResponse)request.GetResponse();
                         using (var reader = new StreamReader(response.GetResponseStream()))
                         {
                             while (reader.Peek() != -1)
@@ -311,7 +304,7 @@ namespace FnOHelper
                                 // The first CSV line is skipped and the second is taken as the
                                 // header row; the outer loop runs only once, because the inner
                                 // loop reads to the end.
-                                string line1 = reader.ReadLine();
+                                reader.ReadLine();
                                 string[] headers = reader.ReadLine().Split(',');
                                 dt.Columns.Add("Column1");
                                 dt.Columns.Add("cOI");
@@ -360,8 +353,7 @@ namespace FnOHelper
                     // Non-index instruments use the same fixed 21-column layout as the index
                     // branch.
                     tableNode = webPage.DocumentNode.SelectNodes("//table").Last();
-                    HtmlNodeCollection tableRows = tableNode.SelectNodes("//tr");
-                    var node = tableNode.SelectNodes("//tr").ElementAt(13);
+                    tableNode.SelectNodes("//tr").ElementAt(13);
                     DataTable dt1 = new DataTable();
                     var rows = webPage.DocumentNode.SelectNodes("//tr[td]");
                     dt1.Columns.Add("cQUOTE");
@@ -413,8 +405,7 @@ namespace FnOHelper
                         DataRow dr = dt1.Rows[i];
                         for (int rr = 0; rr <= dt1.Columns.Count - 1; rr++)
                         {
-                            object str = dr[rr];
-                            var s = Convert.ToString(str);
+                            var s = Convert.ToString(dr[rr]);
 
                             if (s.Contains(",") || s.Contains(" "))
                             {
@@ -425,10 +416,6 @@ namespace FnOHelper
                         }
 
                     }
-
-                    var totalRows = dt1.Rows.Count;
-
-                    var totalColumns = dt1.Columns.Count;
                     resultTable = dt1;
                 }
 

@@ -86,7 +86,7 @@ namespace FnOHelper
         /// Same request as getSite, but returns the raw body, or null on any failure, without HTML
         /// parsing.
         /// </summary>
-        public string getSite2(string url)
+        public string getSiteText(string url)
         {
             string responseBody = string.Empty;
 

@@ -405,7 +405,7 @@ namespace MCXLoad
             allCommodityExpiry = expiryDate.InnerText.Split(' ').ToList();
             allCommodityExpiry.RemoveAt(0);
             allCommodityExpiry = allCommodityExpiry.ConvertAll<string>(da => da.ToUpper());
-            McxSymbolExpiry = allCommodityExpiry.ToArray().ToList();
+            McxSymbolExpiry = allCommodityExpiry.ToList();
         }
 
         #endregion Old Code stuff

@@ -37,11 +37,11 @@ namespace MVVMBase
         {
             // Reading the event into a local once means the null check and the call use the same
             // delegate, even if a handler unsubscribes in between.
-            var exception = (PropertyChanged != null) ? PropertyChanged : null;
-            if (exception != null)
+            var handler = PropertyChanged;
+            if (handler != null)
             {
                 var arguments = new PropertyChangedEventArgs(propertyName);
-                exception(this, arguments);
+                handler(this, arguments);
             }
         }
 

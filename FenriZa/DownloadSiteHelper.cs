@@ -79,7 +79,7 @@ namespace FenriZa
         /// <summary>
         /// Unlike getSite, an empty body is returned as is; only a failed request gives null.
         /// </summary>
-        public String getSite2(string url)
+        public String getSiteText(string url)
         {
             string content = String.Empty;
 

@@ -64,14 +64,14 @@ namespace FenriZa
         public LiveMarketQuoteDataCls get_Quote(string _instrument, string _script, string _expiryDate)
         {
             // GUTS is required for CURRENCY PART
-            DateTime tempGuts = DateTime.Now;
+            DateTime now = DateTime.Now;
             // The time parts are not zero-padded, so the value's length varies. For example,
             // 09:05:03.007 on 2024-01-02 gives "20240102" + "9" + "5" + "3" + "7" =
             // "202401029537". It only needs to change between calls, not to be parsed back.
-            GUTS = (tempGuts.Date.ToString("yyyyMMdd")) + (tempGuts.Hour.ToString()) + (tempGuts.Minute.ToString()) + (tempGuts.Second.ToString()) + (tempGuts.Millisecond.ToString());
+            GUTS = (now.Date.ToString("yyyyMMdd")) + (now.Hour.ToString()) + (now.Minute.ToString()) + (now.Second.ToString()) + (now.Millisecond.ToString());
             // The currency key is built from this ddMMMyyyy string. "MMM" follows the current
             // culture, so month names depend on the machine's locale.
-            SYSTEMDATE = tempGuts.ToString("ddMMMyyyy");
+            SYSTEMDATE = now.ToString("ddMMMyyyy");
 
             INSTRUMENT = _instrument;
             _EXPIRY = _expiryDate;
@@ -133,18 +133,18 @@ namespace FenriZa
                             {
                                 // The two symbol files are read as parallel line lists. Line n of
                                 // the exchange list pairs with line n of the portal list.
-                                HttpClient client1 = new HttpClient();
+                                HttpClient client = new HttpClient();
                                 List<string> rowsInFile = new List<string>(); // Creating List of type string         
-                                var response1 = client1.GetStringAsync("https://symbols.example/symbols/STK.txt").Result; // Reads raw txt file
+                                var stkFile = client.GetStringAsync("https://symbols.example/symbols/STK.txt").Result; // Reads raw txt file
                                 // Splitting on "\n" alone leaves any trailing '\r' on each line. A
                                 // file with Windows line endings would then fail the exact match
                                 // below.
-                                rowsInFile = response1.Split(new string[] { "\n" }, StringSplitOptions.None).ToList(); // Convert to List
+                                rowsInFile = stkFile.Split(new string[] { "\n" }, StringSplitOptions.None).ToList(); // Convert to List
 
                                 List<string> rowsInFileMC = new List<string>(); // Creating List of type string         
-                                var response2 = client1.GetStringAsync("https://symbols.example/symbols/STK_MC.txt").Result; // Reads raw txt file
-                                client1.Dispose();
-                                rowsInFileMC = response2.Split(new string[] { "\n" }, StringSplitOptions.None).ToList(); // Convert to List
+                                var stkMCFile = client.GetStringAsync("https://symbols.example/symbols/STK_MC.txt").Result; // Reads raw txt file
+                                client.Dispose();
+                                rowsInFileMC = stkMCFile.Split(new string[] { "\n" }, StringSplitOptions.None).ToList(); // Convert to List
 
                                 // IndexOf needs an exact line match. If the symbol is missing, the
                                 // result is -1, the list lookup throws, and the general catch
@@ -164,15 +164,15 @@ namespace FenriZa
                             {
                                 // Any symbol other than "NIFTY" is treated as the bank index here,
                                 // so only these two index symbols map correctly.
-                                string _scriptTEMP = (_script == "NIFTY") ? "nifty" : "banknifty"; // ex: moneycontrol part
+                                string _indexSlug = (_script == "NIFTY") ? "nifty" : "banknifty"; // ex: moneycontrol part
                                 // These are the portal's numeric ids for the two indices, used as
                                 // the second URL segment.
-                                string _scriptTEMP1 = (_script == "NIFTY") ? "9" : "23"; // ex: moneycontrol part - Nifty-9 and BankNifty-23
+                                string _indexId = (_script == "NIFTY") ? "9" : "23"; // ex: moneycontrol part - Nifty-9 and BankNifty-23
 
                                 // The third URL segment is the expiry in yyyy-MM-dd form, e.g.
                                 // 2024-03-28.
                                 string sd = dateNow2.ToString("yyyy-MM-dd");
-                                URL = string.Format(INDEXPATH_MoneyControl_HTML, _scriptTEMP, _scriptTEMP1, sd);
+                                URL = string.Format(INDEXPATH_MoneyControl_HTML, _indexSlug, _indexId, sd);
                                 HtmlAgilityPack.HtmlDocument mydoc = getWebSite(URL);
                                 // A null page skips the return and falls through to the end of the
                                 // method.
@@ -400,7 +400,7 @@ namespace FenriZa
         /// </summary>
         private LiveMarketQuoteDataCls get_Parse_Equity_Live_Data_MC(string doc)
         {
-                if (doc.ToString().Contains("An error occurred while processing your request"))
+                if (doc.Contains("An error occurred while processing your request"))
                 {
                     display_Error("An error occurred while processing your request, try again");
                 }
@@ -413,8 +413,8 @@ namespace FenriZa
                     // the last "}}" is at 90, the slice is 82 characters, from 10 through 91.
                     int lengthRequired = p_last - p_start;
 
-                    string myString_ = doc.Substring(p_start, (lengthRequired + 2));
-                    string[] p_temp = myString_.Split(KEYTODIVIDE, StringSplitOptions.None);
+                    string window = doc.Substring(p_start, (lengthRequired + 2));
+                    string[] p_temp = window.Split(KEYTODIVIDE, StringSplitOptions.None);
                     return get_splited_Equity_Value_MC(p_temp);
                 }
             return null;
@@ -479,7 +479,7 @@ namespace FenriZa
         /// </summary>
         private LiveMarketQuoteDataCls get_Parse_IndexFuture_Live_Data_MC(string doc)
         {
-            if (doc.ToString().Contains("An error occurred while processing your request"))
+            if (doc.Contains("An error occurred while processing your request"))
             {
                 display_Error("An error occurred while processing your request, try again");
             }
@@ -489,8 +489,8 @@ namespace FenriZa
                 int p_last = doc.LastIndexOf(ENDSTRING_MC);
                 int lengthRequired = p_last - p_start;
 
-                string myString_ = doc.Substring(p_start, (lengthRequired + 2));
-                string[] p_temp = myString_.Split(KEYTODIVIDE, StringSplitOptions.None);
+                string window = doc.Substring(p_start, (lengthRequired + 2));
+                string[] p_temp = window.Split(KEYTODIVIDE, StringSplitOptions.None);
                 return get_splited_IndexFuture_Value_MC(p_temp);
             }
             return null;
@@ -619,20 +619,16 @@ namespace FenriZa
             // are tried.
             node_LTP_INDEXFUTURE = webPage.DocumentNode.SelectSingleNode("//p[@class='r_28 FL']");
             if (node_LTP_INDEXFUTURE == null) node_LTP_INDEXFUTURE = webPage.DocumentNode.SelectSingleNode("//p[@class='gr_28 FL']");
-            string _marketLot = node_LTP.InnerText.ToString();
+            string _marketLot = node_LTP.InnerText;
 
-            // A path starting with "//" searches the whole document, not just this table.
-            HtmlNodeCollection allRows1 = node_Table.SelectNodes("//tr");
-
-            string _new = node_Table.InnerHtml.ToString();
-            string[] tempStr1 = new string[] { "tr", "/tr" };
-            string[] tempStr2 = new string[] { "th", "/th" };
+            string tableHtml = node_Table.InnerHtml;
+            string[] rowSeparators = new string[] { "tr", "/tr" };
 
             // Splitting on "tr" breaks the table HTML into rough row chunks. A label may share a
             // chunk with neighbouring text, but the label tests and digit stripping only need the
             // label and its number together.
-            string[] _parsed = _new.Split(tempStr1, StringSplitOptions.None);
-            string _LTP = node_LTP_INDEXFUTURE.InnerText.ToString();
+            string[] _parsed = tableHtml.Split(rowSeparators, StringSplitOptions.None);
+            string _LTP = node_LTP_INDEXFUTURE.InnerText;
 
             return get_splited_STKFuture_Value_MC_HTML(_parsed, _LTP, _marketLot);
         }
@@ -657,7 +653,7 @@ namespace FenriZa
         }
         private LiveMarketQuoteDataCls get_Parse_StockFuture_Live_Data(string doc)
         {
-            if (doc.ToString().Contains("An error occurred while processing your request"))
+            if (doc.Contains("An error occurred while processing your request"))
             {
                 display_Error("An error occurred while processing your request, try again");
             }
@@ -670,8 +666,8 @@ namespace FenriZa
                 int p_last = doc.LastIndexOf(ENDSTRING);
                 int lengthRequired = p_last - p_start;
 
-                string myString_ = doc.Substring(p_start, (lengthRequired + 2));
-                string[] p_temp = myString_.Split(KEYTODIVIDE, StringSplitOptions.None);
+                string window = doc.Substring(p_start, (lengthRequired + 2));
+                string[] p_temp = window.Split(KEYTODIVIDE, StringSplitOptions.None);
                 return get_splited_Future_Value(p_temp);
             }
             return null;
@@ -739,7 +735,7 @@ namespace FenriZa
         {
             try
             {
-                if (doc.ToString().Contains("An error occurred while processing your request"))
+                if (doc.Contains("An error occurred while processing your request"))
                 {
                     display_Error("An error occurred while processing your request, try again");
                 }
@@ -749,8 +745,8 @@ namespace FenriZa
                     int p_last = doc.LastIndexOf(ENDSTRING);
                     int lengthRequired = p_last - p_start;
 
-                    string myString_ = doc.Substring(p_start, (lengthRequired + 2));
-                    string[] p_temp = myString_.Split(KEYTODIVIDE, StringSplitOptions.None);
+                    string window = doc.Substring(p_start, (lengthRequired + 2));
+                    string[] p_temp = window.Split(KEYTODIVIDE, StringSplitOptions.None);
                     return get_splited_Value(p_temp);
                 }
             }
@@ -825,7 +821,7 @@ namespace FenriZa
         /// </summary>
         private LiveMarketQuoteDataCls get_Parse_StockFuture_Live_Data_alternate(string doc)
         {
-            if (doc.ToString().Contains("An error occurred while processing your request"))
+            if (doc.Contains("An error occurred while processing your request"))
             {
                 display_Error("An error occurred while processing your request, try again");
             }
@@ -844,19 +840,19 @@ namespace FenriZa
                 // "28MAR2024". Otherwise ParseExact throws.
                 DateTime dateExpiryDate = DateTime.ParseExact(_EXPIRY, "ddMMMyyyy", CultureInfo.InvariantCulture);
                 string _EXPIRYDATE = dateExpiryDate.ToString("dd-MM-yyyy");
-                string sss1 = instrumentForStockAndIndexFuture + _SYMBOL + _EXPIRYDATE;
+                string quoteKey = instrumentForStockAndIndexFuture + _SYMBOL + _EXPIRYDATE;
 
 
-                int p_start = doc.IndexOf(sss1);
+                int p_start = doc.IndexOf(quoteKey);
                 string[] separator = new string[] { "," };
                 int lengthRequired = 555;
-                string myString_ = doc.Substring(p_start, (lengthRequired + 2));
-                string[] p_temp = myString_.Split(separator, StringSplitOptions.None);
+                string window = doc.Substring(p_start, (lengthRequired + 2));
+                string[] p_temp = window.Split(separator, StringSplitOptions.None);
 
                 int lengthRequired_temp = 25;
                 int p_start_temp = doc.IndexOf("marketLot");
-                string myString_temp = doc.Substring(p_start_temp, (lengthRequired_temp + 2));
-                string[] p_temp_temp = myString_temp.Split(separator, StringSplitOptions.None);
+                string window_temp = doc.Substring(p_start_temp, (lengthRequired_temp + 2));
+                string[] p_temp_temp = window_temp.Split(separator, StringSplitOptions.None);
 
                 // Union also removes duplicate pieces, so a piece that appears in both windows is
                 // parsed once.
@@ -920,7 +916,7 @@ namespace FenriZa
         {
             try
             {
-                if (doc.ToString().Contains("An error occurred while processing your request"))
+                if (doc.Contains("An error occurred while processing your request"))
                 {
                     display_Error("An error occurred while processing your request, try again");
                 }
@@ -933,8 +929,8 @@ namespace FenriZa
                     string[] separator = new string[] { "," };
                     int lengthRequired = p_last - p_start;
 
-                    string myString_ = doc.Substring(p_start, (lengthRequired + 2));
-                    string[] p_temp = myString_.Split(separator, StringSplitOptions.None);
+                    string window = doc.Substring(p_start, (lengthRequired + 2));
+                    string[] p_temp = window.Split(separator, StringSplitOptions.None);
                     return get_splited_Value_alternate(p_temp);
                 }
             }
@@ -1101,11 +1097,11 @@ namespace FenriZa
                 httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
 
                 var response = httpClient.GetStringAsync(URL).Result;
-                _downloadedPacket = response.ToString();
+                _downloadedPacket = response;
             }
         }
 
-        private async Task Get_Complete_Data1()
+        private async Task Get_Complete_DataAsync()
         {
             var handler = new HttpClientHandler() { AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate };
             using (var httpClient = new HttpClient(handler))
@@ -1114,7 +1110,7 @@ namespace FenriZa
                 httpClient.DefaultRequestHeaders.AcceptEncoding.Add(new StringWithQualityHeaderValue("deflate"));
                 httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
                 var response = httpClient.GetStringAsync(URL).Result;
-                _downloadedPacket = response.ToString();
+                _downloadedPacket = response;
             }
         }
 

@@ -1381,7 +1381,7 @@ namespace MCX
             ltp10dayscls _10days = new ltp10dayscls();
             try
             {
-                List<double> historic_and_intraday = _10days.get___nb369d82107d7982bf5e2d727(_selectedInstrument, _selectedSYMBOL, _selectedEDate, "1month");
+                List<double> historic_and_intraday = _10days.get_HistoricLTP(_selectedInstrument, _selectedSYMBOL, _selectedEDate, "1month");
 
                 GlobalCls.Instance.AllLTP = historic_and_intraday;
             }

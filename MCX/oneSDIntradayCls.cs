@@ -163,7 +163,7 @@ namespace MCX
 
             // The range is derived from the volatility and the reference, so it must be recomputed
             // whenever either of them changes.
-            priceRange = FMath.FMathCls.get___nfba0a3049887a9646f05b31d(1, _volatility, refPrice);
+            priceRange = FMath.FMathCls.get_1SDPriceRange(1, _volatility, refPrice);
             double tempP1, tempP2;
             tempP1 = refPrice + (ConstantCls.baseRatioBEorSL * priceRange);
             tempP2 = refPrice - (ConstantCls.baseRatioBEorSL * priceRange);
@@ -191,7 +191,7 @@ namespace MCX
                 {
                     _volatility /= 5;
                 }
-                priceRange = FMath.FMathCls.get___nfba0a3049887a9646f05b31d(1, _volatility, refPrice);
+                priceRange = FMath.FMathCls.get_1SDPriceRange(1, _volatility, refPrice);
             }
             // This check runs after the open check and uses the range as it stands after any shift
             // made there. Swapping the two blocks changes which band the last price is compared
@@ -220,7 +220,7 @@ namespace MCX
                 {
                     _volatility /= 5;
                 }
-                priceRange = FMath.FMathCls.get___nfba0a3049887a9646f05b31d(1, _volatility, refPrice);
+                priceRange = FMath.FMathCls.get_1SDPriceRange(1, _volatility, refPrice);
             }
             // The label shows the final range rounded to 4 decimals. The stored value is not
             // rounded.
@@ -382,8 +382,6 @@ namespace MCX
 
             // Down cycle 3 starts from down cycle 2's target 4.
             double refPrice33 = Double.Parse(DCycle2Target4);
-            // A gets the same value as DCycle3Target4 and is read nowhere in this class.
-            var A = oneSDtargetCalc.CalcTargets(refPrice33, ConstantCls.intraT4ratio, _volatility, 1, -1).ToString();
             DCycle3BEntry = oneSDtargetCalc.CalcTargets(refPrice33, ConstantCls.baseRatioBEorSL, _volatility, 1, -1).ToString();
             DCycle3Target1 = oneSDtargetCalc.CalcTargets(refPrice33, ConstantCls.intraT1ratio, _volatility, 1, -1).ToString();
             DCycle3Target2 = oneSDtargetCalc.CalcTargets(refPrice33, ConstantCls.intraT2ratio, _volatility, 1, -1).ToString();

@@ -133,9 +133,9 @@ namespace MCX
             return stringlist;
 
         }
-        List<string> get__1SDcomoVola = new List<string>();
+        List<string> _1SDcomoVolaList = new List<string>();
         /// <summary>
-        /// This downloads the volatility list and caches it in get__1SDcomoVola, where
+        /// This downloads the volatility list and caches it in _1SDcomoVolaList, where
         /// VolaForSelectedSymbol reads it by position.
         /// </summary>
         public List<string> _1SDcomoVola()
@@ -149,8 +149,8 @@ namespace MCX
             //strip last character ( just to protect from any unwanted new lines""\n")
             DownloadedData = DownloadedData.Remove(DownloadedData.Length - 1);
             
-            get__1SDcomoVola = oneSDcommodityTradeDownloadDataFromDB.splitData(DownloadedData, postVariable);
-            return get__1SDcomoVola;
+            _1SDcomoVolaList = oneSDcommodityTradeDownloadDataFromDB.splitData(DownloadedData, postVariable);
+            return _1SDcomoVolaList;
         }
 
         string COMOcalculatedVola;
@@ -166,13 +166,13 @@ namespace MCX
             // IndexOf compares the string form of the selected item, so the combo items must be
             // strings, as COMOSYMBOLS_ItemsSource supplies.
             int COMOindex = oneSDcommodityTradeWindow.ACB_como_ScriptCode.Items.IndexOf(COMOselectedIndex);
-            // The return value is not used here; the call refreshes get__1SDcomoVola, which the
+            // The return value is not used here; the call refreshes _1SDcomoVolaList, which the
             // next line reads. Every calculation downloads the volatilities again.
             _1SDcomoVola();
             // The volatility list is indexed by the symbol's position in the combo box, so both
             // service responses must list the symbols in the same order and count. A symbol with
             // no volatility at its position leaves COMOcalculatedVola null.
-            COMOcalculatedVola = COMOindex < get__1SDcomoVola.Count ? get__1SDcomoVola[COMOindex] : null;
+            COMOcalculatedVola = COMOindex < _1SDcomoVolaList.Count ? _1SDcomoVolaList[COMOindex] : null;
         }
         
         #region commodityCalc

@@ -16,7 +16,7 @@ namespace FMath
             return StocksScannerfMathCls.get_Volatility(ltp.ToArray());
         }
 
-        public static double get___nfba0a3049887a9646f05b31d(int _noOfDaysToHold, double _annualVolatility, double _referencePrice)
+        public static double get_1SDPriceRange(int _noOfDaysToHold, double _annualVolatility, double _referencePrice)
         {
             return oneSDtargetCalc.get_1SDPriceRange(_noOfDaysToHold, _annualVolatility, _referencePrice);
         }

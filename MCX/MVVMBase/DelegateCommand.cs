@@ -6,7 +6,7 @@ namespace MVVMBase {
     private System.Func<object, bool> canExecute;
     private System.Action<object> executeAction;
 
-    public DelegateCommand(System.Action<object> executeAction) : this(executeAction, (System.Func<object, bool>)null) {
+    public DelegateCommand(System.Action<object> executeAction) : this(executeAction, null) {
         
     }
 

@@ -14,7 +14,7 @@ namespace ltp10Days
         /// <summary>
         /// Returns null when the service gives no series; a value that is not a number throws.
         /// </summary>
-        public List<double> get___nb369d82107d7982bf5e2d727(string instrument, string script, string expiry, string period)
+        public List<double> get_HistoricLTP(string instrument, string script, string expiry, string period)
         {
             string data = string.Join("", download11daysLTPfromDB._11daysLTPfromDB(instrument, script, expiry, PrismAppShellViewModel.historicDBUrl).ToArray()).Trim();
             if (data.Length == 0)

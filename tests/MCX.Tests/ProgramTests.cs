@@ -28,7 +28,7 @@ namespace MCX.Tests
             }
             double expected = Math.Sqrt(squares / 10 - Math.Pow(sum / 10, 2)) * Math.Sqrt(365) * 100;
             Assert.Equal(expected, FMathCls.get_Volatility(Closes), 9);
-            Assert.Equal(100 * 0.3 * 2 / Math.Sqrt(365), FMathCls.get___nfba0a3049887a9646f05b31d(4, 30, 100), 9);
+            Assert.Equal(100 * 0.3 * 2 / Math.Sqrt(365), FMathCls.get_1SDPriceRange(4, 30, 100), 9);
         }
 
         [Fact]

@@ -144,8 +144,8 @@ namespace MCX.ViewModels
 
                     // The buy and sell triggers sit 0.236 price ranges either side of the
                     // reference. With range 157.03 that is ±37.06 around refPrice.
-                    buyPrice = refPrice + 0.236 * priceRange;
-                    sellPrice = refPrice - 0.236 * priceRange;
+                    buyPrice = refPrice + ConstantCls.baseRatioBEorSL * priceRange;
+                    sellPrice = refPrice - ConstantCls.baseRatioBEorSL * priceRange;
                     
                     
                     // Appending the underlying after refPrice is fixed matters for later reads.
@@ -198,8 +198,8 @@ namespace MCX.ViewModels
                     // LTP_HISTORICAL is neither needed nor updated here.
                     refPrice = underlyingPrice;
 
-                    buyPrice = refPrice + 0.236 * priceRange;
-                    sellPrice = refPrice - 0.236 * priceRange;
+                    buyPrice = refPrice + ConstantCls.baseRatioBEorSL * priceRange;
+                    sellPrice = refPrice - ConstantCls.baseRatioBEorSL * priceRange;
 
                     CalculateTargets();
                     CalculatePremium();
@@ -232,19 +232,19 @@ namespace MCX.ViewModels
             // is used instead, because its check runs second and overwrites. Otherwise the
             // previous close is used.
             double refPrice = 0.0;
-            double preDayBuy = preDayLTP + 0.236 * priceRange;
-            double preDaySell = preDayLTP - 0.236 * priceRange;
+            double preDayBuy = preDayLTP + ConstantCls.baseRatioBEorSL * priceRange;
+            double preDaySell = preDayLTP - ConstantCls.baseRatioBEorSL * priceRange;
             
             // Example: preDayLTP 100, range 10, giving a band of 97.64 to 102.36. An open of 103
             // yields 103, unless the LTP is outside 100.64 to 105.36, in which case the LTP is
             // returned.
-            if ((openPrice > preDayBuy || openPrice < preDaySell) || (LTP > openPrice + 0.236 * priceRange || LTP < openPrice - 0.236 * priceRange))
+            if ((openPrice > preDayBuy || openPrice < preDaySell) || (LTP > openPrice + ConstantCls.baseRatioBEorSL * priceRange || LTP < openPrice - ConstantCls.baseRatioBEorSL * priceRange))
             {
                 if (openPrice > preDayBuy || openPrice < preDaySell)
                 {
                     refPrice = openPrice;
                 }
-                if (LTP > openPrice + 0.236 * priceRange || LTP < openPrice - 0.236 * priceRange)
+                if (LTP > openPrice + ConstantCls.baseRatioBEorSL * priceRange || LTP < openPrice - ConstantCls.baseRatioBEorSL * priceRange)
                 {
                     refPrice = LTP;
                 }
